@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Rewired;
 using UnityEngine;
-using UnityEngine.UIElements;
 using Canvas = UnityEngine.Canvas;
 using RectTransform = UnityEngine.RectTransform;
 

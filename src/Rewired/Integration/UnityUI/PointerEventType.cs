@@ -1,4 +1,3 @@
-using Rewired.Data;
 
 namespace Rewired.Integration.UnityUI {
     /// <summary>

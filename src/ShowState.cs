@@ -1,0 +1,6 @@
+/// <summary>
+/// A game state that nothing enters yet.
+/// </summary>
+public class ShowState : State
+{
+}
