@@ -25,7 +25,14 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Run(line);
+            try
+            {
+                Run(line);
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine(Commands);
+            }
         }
     }
 
@@ -40,7 +47,7 @@ public static class Program
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
-        int Button() => (int)typeof(Action).GetField(words[1]).GetValue(null);
+        int Button() => (int)(typeof(Action).GetField(words[1])?.GetValue(null) ?? throw new FormatException());
         switch (words.FirstOrDefault())
         {
             case "move":
@@ -83,7 +90,11 @@ public static class Program
             case "click":
                 var button = UnityEngine.Object.FindObjectsByType<MenuButtonClick>(FindObjectsSortMode.None).FirstOrDefault(b => b.name == words[1]);
                 var data = new PointerEventData(EventSystem.current);
-                if (words[0] == "hover")
+                if (button == null)
+                {
+                    Console.WriteLine("no button " + words[1] + " is shown");
+                }
+                else if (words[0] == "hover")
                 {
                     button.OnPointerEnter(data);
                 }

@@ -239,7 +239,7 @@ public class Player : MonoBehaviour, ITickable
 
         if (isSprinting && move.magnitude > 0.1f)
         {
-            move.Normalize();
+            moveDir.Normalize();
         }
 
         if (isRunning)
