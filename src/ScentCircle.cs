@@ -7,7 +7,7 @@ using UnityEngine;
 public class ScentCircle : MonoBehaviour
 {
     [SerializeField] private float fillTime = 30f;
-    [SerializeField] private float minRadius = 1f;
+    [SerializeField] private float minRadius = 2f;
     [SerializeField] private float maxRadius = 10f;
     [SerializeField] private float lavenderTime = 10f;
     [SerializeField] private float orbInterval = 1f;
