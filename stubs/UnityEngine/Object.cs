@@ -19,8 +19,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => Alive(o) is not null;
         private static Object Alive(Object o) => o is null || o.destroyed ? null : o;
-        public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;
-        public override int GetHashCode() => base.GetHashCode();
         internal Object Copy() => (Object)MemberwiseClone();
 
         public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
