@@ -28,7 +28,7 @@ public class Incinerator : MonoBehaviour
     private void Update()
     {
         // The L key burns 100 at once, enough to finish the level with the default requirement.
-        if(UnityEngine.InputSystem.Keyboard.current.lKey.wasPressedThisFrame)
+        if(UnityEngine.InputSystem.Keyboard.current != null && UnityEngine.InputSystem.Keyboard.current.lKey.wasPressedThisFrame)
         {
             BurnTrash(100);
         }

@@ -34,9 +34,11 @@ public class TrackingState : State
       
 
         // Advances only on arrival; at the last orb the monster stays there until the orb is gone.
-        if(richAI.reachedEndOfPath && currentOrb.next != null)
+        if(richAI.reachedEndOfPath && !richAI.pathPending && currentOrb.next != null)
         {
             currentOrb = currentOrb.next;
+            richAI.destination = currentOrb.transform.position;
+            richAI.SearchPath();
         }
     }
 

@@ -74,7 +74,7 @@ public class WanderState : State
         
         DoSmellSuperState();
 
-        if(richAI.reachedEndOfPath)
+        if(richAI.reachedEndOfPath && !richAI.pathPending)
         {
             currentWaitTime += dt;
 
@@ -92,6 +92,7 @@ public class WanderState : State
                 }
 
                 richAI.destination = PickWaypoint();
+                richAI.SearchPath();
             }
         }
     }

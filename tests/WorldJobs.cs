@@ -64,6 +64,18 @@ public class WorldJobs
         Play.At(0, -7.5f);
         Play.Do("wait 0.05");
         Assert.IsType<WanderState>(monster.CurrentState);
+
+        // Each orb is walked to in turn, so the trail's corner is reached, not cut across.
+        Play.Level();
+        monster = Play.Find<Monster>();
+        Play.Do("move 1 0", "wait 5", "move 0 -1", "wait 4");
+        float nearest = float.MaxValue;
+        for (int i = 0; i < 30; i++)
+        {
+            Play.Do("wait 0.1");
+            nearest = Mathf.Min(nearest, (monster.transform.position - new Vector3(25, 0, 0)).magnitude);
+        }
+        Assert.True(nearest < 1);
     }
 
     [Fact]
