@@ -82,7 +82,6 @@ public class Player : MonoBehaviour, ITickable
     {
         if (moveDirection.magnitude > 0.1f)
         {
-            float t = Mathf.Clamp01(aimingTime / maxAimTime);
             transform.rotation = Quaternion.Slerp(transform.rotation,
                 Quaternion.LookRotation(moveDirection), turnSpeed * dt);
         }
@@ -152,11 +151,11 @@ public class Player : MonoBehaviour, ITickable
     {
         animator.SetTrigger("Trash");
 
-        GameObject incoObject = GameObject.FindGameObjectWithTag("Incinerator");
+        GameObject incineratorObject = GameObject.FindGameObjectWithTag("Incinerator");
 
-        if (incoObject != null && incoObject.TryGetComponent(out Incinerator incorreactor))
+        if (incineratorObject != null && incineratorObject.TryGetComponent(out Incinerator incinerator))
         {
-            incorreactor.BurnTrash(trashCount);
+            incinerator.BurnTrash(trashCount);
         }
         // Carried trash is cleared whether or not an incinerator was found.
         trashCount = 0;
