@@ -121,8 +121,7 @@ public class CameraArm : MonoBehaviour, ITickable
     /// </summary>
     public void LateTick(float dt)
     {
-        float tt = crouchTime / maxCrouchTime;
-        var offset = Vector3.Lerp(targetStandOffset, targetCrouchOffset, tt);
+        var offset = Vector3.Lerp(targetStandOffset, targetCrouchOffset, crouchTime / maxCrouchTime);
 
         transform.position = target.TransformPoint(new Vector3(0, offset.y, 0)) + (Quaternion.Euler(0, angles.y, 0) * Vector3.right * offset.x);
         transform.rotation = Quaternion.Euler(angles.x, angles.y, 0);

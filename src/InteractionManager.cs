@@ -56,7 +56,7 @@ public class InteractionManager : RuntimeSingleton<InteractionManager>
         foreach (var interactable in interactables)
         {
             // Only the current target's label may show; every other one is hidden.
-            if ((currentInteractable) != interactable.Item1)
+            if (currentInteractable != interactable.Item1)
             {
                 interactable.Item2.gameObject.SetActive(false);
                 continue;
