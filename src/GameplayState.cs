@@ -17,14 +17,14 @@ public class GameplayState : State
 
     public override void OnEnter()
     {
-        RuntimeSingleton<GameCore>.Instance.SetLockState(true);
+        GameCore.Instance.SetLockState(true);
     }
 
     public override void Tick(Rewired.Player playerInput, float dt)
     {
         if (playerInput.GetButtonDown(Action.Escape))
         {
-            RuntimeSingleton<GameCore>.Instance.SetState(RuntimeSingleton<GameCore>.Instance.pauseState);
+            GameCore.Instance.SetState(GameCore.Instance.pauseState);
             return;
         }
 
@@ -49,6 +49,6 @@ public class GameplayState : State
         }
 
         cameraArm.LateTick(dt);
-        RuntimeSingleton<InteractionManager>.Instance.PositionInteractables(player, player.InteractionQuery.CurrentInteractable);
+        InteractionManager.Instance.PositionInteractables(player, player.InteractionQuery.CurrentInteractable);
     }
 }

@@ -13,9 +13,9 @@ public abstract class Interactable : MonoBehaviour, IInteractable
     public virtual void OnDisable()
     {
         // The manager may already be destroyed when objects are disabled during teardown.
-        if (RuntimeSingleton<InteractionManager>.InstanceExists)
+        if (InteractionManager.InstanceExists)
         {
-            RuntimeSingleton<InteractionManager>.Instance.RemoveInteractable(this);
+            InteractionManager.Instance.RemoveInteractable(this);
         }
     }
 
@@ -51,7 +51,7 @@ public abstract class Interactable : MonoBehaviour, IInteractable
     /// </summary>
     public virtual void OnEnable()
     {
-        RuntimeSingleton<InteractionManager>.Instance.AddInteractable(this);
+        InteractionManager.Instance.AddInteractable(this);
     }
 
     public Vector3 GetPositon()

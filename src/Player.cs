@@ -144,7 +144,7 @@ public class Player : MonoBehaviour, ITickable
         yield return new WaitForSeconds(1f);
         deathScreen.SetActive(true);
         // The cursor is unlocked only after the delay, when the death screen is up.
-        RuntimeSingleton<GameCore>.Instance.SetLockState(false);
+        GameCore.Instance.SetLockState(false);
     }
 
     public void IncinerateTrash(GameObject interactPoint)
@@ -177,7 +177,7 @@ public class Player : MonoBehaviour, ITickable
         totalCollectionCount++;
         // totalCollectionCount is never reset here, so this counts down from six over the whole
         // session. After four pickups it shows "2 left".
-        RuntimeSingleton<NotifManager>.Instance.ShowNotif($"{6 - totalCollectionCount} left");
+        NotifManager.Instance.ShowNotif($"{6 - totalCollectionCount} left");
 
         playerSource.PlayOneShot(pickUpTrashClip);
         backpack.UpdateBins(trashCount); 
