@@ -29,7 +29,7 @@ public class GameCore : RuntimeSingleton<GameCore>
     void Start()
     {
         // Player and camera are initialised before the gameplay state that uses them.
-        playerInput = ReInput.players.GetPlayer(0);
+        playerInput = ReInput.players.GetPlayer(RewiredConsts.Player.Player0);
         player.Init(playerInput);
         cameraArm.Init(playerInput);
         gameState.Init(player, cameraArm);
